@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[AddComponentMenu("GUI/Hover Glow")]
+public class HoverGlow : MonoBehaviour
+{
+    [SerializeField]
+    protected Renderer[] m_renderer;
+
+    [SerializeField]
+    protected float m_heatSpeed = 4f;
+
+    [SerializeField]
+    protected float m_coolSpeed = 2f;
+
+    [SerializeField]
+    protected bool m_canGlow = true;
+
+    public bool CanGlow {
+        get {
+            return m_canGlow;
+        }
+        set {
+            m_canGlow = value;
+        }
+    }
+
+    protected void Start()
+    {
+        for (int i = 0; i < m_renderer.Length; i++)
+        {
+            m_renderer[i].enabled = false;
+        } 
+    }
+}
