@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 [AddComponentMenu("Game Building/Click Launcher")]
-public class ClickLauncher : MonoBehaviour , IManagedInput , IMetaStateControlled , IOptionControlled
+public class ClickLauncher : PromptableLauncher , IManagedInput , IMetaStateControlled , IOptionControlled
 {
     public int m_priority;
 
@@ -65,6 +65,10 @@ public class ClickLauncher : MonoBehaviour , IManagedInput , IMetaStateControlle
         get { return m_queues[ Controller.State ].actionQueue != null; }
     }
 
+    public override ActionQueue ReadyActionQueue {
+        get { return m_queues[ Controller.State ].actionQueue; }
+    }
+
     protected void Reset(){
         m_queues = new LaunchInfo[0];
         SyncToMetaState();
@@ -116,4 +120,17 @@ public class ClickLauncher : MonoBehaviour , IManagedInput , IMetaStateControlle
             this.gameObject.layer = Layer.GetIgnore( this.gameObject );
         }
     }
+}
+
+public interface IManagedInput
+{
+    int Priority { get; }
+    bool WantsInput { get; }
+    bool OnManagedInputUp();
+}
+
+[System.Serializable]
+public class LaunchInfo
+{
+    public ActionQueue actionQueue;
 }

@@ -32,9 +32,12 @@ public static class English
                 ia += aLength;
                 ib += bLength;
 
-                // Runs too long for an int make int.Parse throw; equal values with different
-                // padding, as 07 and 7, count as equal and the scan goes on.
-                int c = int.Parse(sa, CultureInfo.InvariantCulture).CompareTo(int.Parse(sb, CultureInfo.InvariantCulture));
+                // Compared without parsing, so runs of any length work: leading zeros aside, the
+                // longer run is larger, and equal lengths compare digit by digit. Equal values with
+                // different padding, as 07 and 7, count as equal and the scan goes on.
+                sa = sa.TrimStart('0');
+                sb = sb.TrimStart('0');
+                int c = sa.Length != sb.Length ? sa.Length.CompareTo(sb.Length) : string.CompareOrdinal(sa, sb);
                 if (c == 0)
                 {
                     continue;

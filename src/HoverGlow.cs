@@ -31,4 +31,19 @@ public class HoverGlow : MonoBehaviour
             m_renderer[i].enabled = false;
         } 
     }
+
+    protected float m_glow;
+
+    protected void Update()
+    {
+        bool heating = m_canGlow && HybridInput.LastHovered == gameObject;
+        m_glow = Mathf.Clamp01(m_glow + (heating ? m_heatSpeed : -m_coolSpeed) * Time.deltaTime);
+        for (int i = 0; i < m_renderer.Length; i++)
+        {
+            m_renderer[i].enabled = m_glow > 0f;
+            Color c = m_renderer[i].material.color;
+            c.a = m_glow;
+            m_renderer[i].material.color = c;
+        }
+    }
 }

@@ -13,3 +13,10 @@ public class IOSDeviceSettings : BuildSettings<IOSDeviceSettings>
         }
     }
 }
+
+public enum RuntimeIOSTargetDevice
+{
+    iPhoneOnly,
+    iPadOnly,
+    iPhoneAndiPad
+}

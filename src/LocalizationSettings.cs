@@ -16,3 +16,9 @@ public class LocalizationSettings : BuildSettings<LocalizationSettings> {
 	public static bool DetectLanguage { get { return Instance.m_detectLanguage; } }
 
 }
+
+public enum LocalizationMode {
+	Disabled,
+	Development,
+	Release
+}

@@ -1,6 +1,11 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
 /// <summary>
-/// Hashing returns the fixed string "0" and verification returns true for any input; the overloads
-/// without start and length pass the whole array.
+/// Hashes the lines from start for length as the MD5 of their UTF-8 text, each line ended by a
+/// newline, in lowercase hex; verification compares that with the given hash, ignoring case. The
+/// overloads without start and length pass the whole array.
 /// </summary>
 public class MD5Hasher
 {
@@ -11,7 +16,11 @@ public class MD5Hasher
 
 	public static string GetMd5Hash(string[] input, int start, int length) 
 	{
-		return "0";
+		using (MD5 md5 = MD5.Create())
+		{
+			byte[] data = md5.ComputeHash(Encoding.UTF8.GetBytes(string.Join("\n", input, start, length) + "\n"));
+			return BitConverter.ToString(data).Replace("-", "").ToLowerInvariant();
+		}
 	}
 	
 	
@@ -23,6 +32,6 @@ public class MD5Hasher
 	
 	public static bool VerifyMd5Hash(string[] input, int start, int length, string hash) 
 	{
-		return true;
+		return string.Equals(GetMd5Hash(input, start, length), hash, StringComparison.OrdinalIgnoreCase);
 	}
 };

@@ -82,7 +82,7 @@ public class Node : MonoBehaviour {
 	private void AddAllToScene(string resourcesPath) {
 		Object[] found = Resources.LoadAll(resourcesPath, typeof(Transform));
 		for(int i = 0; i < found.Length; ++i) {
-			GameObject.Instantiate(found[i]);
+			DontDestroyOnLoad(GameObject.Instantiate(found[i]));
 		}
 	}
 

@@ -71,3 +71,7 @@ public class OptionControlled : MonoBehaviour, IOptionListener {
 
 	protected List<IOptionControlled> m_controlled;
 }
+
+public interface IOptionControlled {
+	void OnOptionChange();
+}

@@ -426,3 +426,15 @@ public class OptionSetter
 		m_boolValue = true;
 	}
 }
+
+public enum OptionLayer
+{
+	Build,
+	Global,
+	Profile
+}
+
+public interface IOptionListener
+{
+	void OnOptionChange();
+}

@@ -59,3 +59,9 @@ public class TransitionSoundGroup
 	public TransitionType m_type;
 	public AudioClip[] m_sfx;
 }
+
+public enum TransitionType
+{
+	Fade,
+	Cut
+}

@@ -1,0 +1,4 @@
+public static class GameGUIManager {
+	public static bool Visible { get; set; }
+	public static bool Interactive { get; set; }
+}

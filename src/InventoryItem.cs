@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class InventoryItem : ScriptableObject {
+	public string m_name;
+}

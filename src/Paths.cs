@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class Paths {
+	public static string GameAppDataPath {
+		get { return Application.persistentDataPath; }
+	}
+}
