@@ -92,12 +92,13 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return m_states.GetEnumerator(); }
 		void Update()
 		{
+			bool played = isPlaying;
 			foreach (AnimationState s in m_states)
 				if (s.enabled) {
 					s.time += Time.deltaTime;
 					if (s.time >= s.length) { s.time = s.length; s.enabled = false; }
 				}
-			if (isPlaying) Sample();
+			if (played) Sample();
 		}
 	}
 
