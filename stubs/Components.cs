@@ -207,7 +207,6 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-		public static int touchCount { get { return s_touches.Length; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_button; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
