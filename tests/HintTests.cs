@@ -157,6 +157,10 @@ public class HintTests
 		Assert.Equal("Wait", label.Text);
 		Engine.Frames(12, 0.1f);
 		Assert.Equal("Skip", label.Text);
+		GameGUIManager.Visible = GameGUIManager.Interactive = false;
+		Hx.Tap();
+		Assert.False(solved.Value || b.GetComponent<Renderer>().enabled);
+		GameGUIManager.Interactive = true;
 		Hx.Tap();
 		Assert.True(solved.Value);
 	}

@@ -168,8 +168,10 @@ public class InputTests
 		Hx.Input();
 		Engine.RegisterScene("rate", delegate { });
 		SystemGUI.PushState("menu");
+		Hx.Make<TransitionSounds>("m_soundGroups", new[] { new TransitionSoundGroup { m_sfx = new[] { Scene.Clip("whoosh", 5) } } });
 		Hx.On<AnarchyRateItButton>(Hx.Box(), "m_RateItScene", "rate");
 		Hx.Tap();
+		Assert.True(Hx.Played("whoosh"));
 		Assert.Null(SystemGUI.GetCurrentMode());
 		Assert.Equal("rate", Application.loadedLevelName);
 	}

@@ -29,6 +29,7 @@ static class Scene
 		Set(typeof(LocalText), "m_dictionary", null);
 		Set(typeof(BuildSettings<LocalizationSettings>), "m_instance", null);
 		Set(typeof(StateManager), "s_currentLocation", null);
+		Set(typeof(ProfileManager), "<CurrentProfile>k__BackingField", null);
 		HybridInput.RegisterInterloper(null);
 		SystemGUI.OnExitToTitle();
 	}

@@ -23,7 +23,7 @@ public class TextTests
 		Engine.SetPaths(p, Scene.Data);
 	}
 
-	static void Texts() { Apk(K, "Credits\nHi\n", V, "Generique\nSalut\\tx\n"); }
+	static void Texts() { Apk(K, "Credits\nHi\n", V, "Generique\nSalut\\tx\\n\n"); }
 
 	static void Loc(LocalizationMode m, string lang = "French", bool detect = false, params string[] avail)
 	{
@@ -43,7 +43,7 @@ public class TextTests
 		Texts();
 		Loc(LocalizationMode.Release);
 		Assert.Equal("Generique", L.Get("Credits"));
-		Assert.Equal("Salut\tx", L.Get("Hi"));
+		Assert.Equal("Salut\tx\n", L.Get("Hi"));
 	}
 
 	[Fact]
@@ -110,7 +110,7 @@ public class TextTests
 		TextMesh m = go.AddComponent<TextMesh>();
 		Scene.Go(Scene.Add<JournalText>(go, "m_textKey", "Hi", "m_textDisplay", go.AddComponent<SpriteText>()).gameObject);
 		Engine.Frame();
-		Assert.Equal("Salut\tx", m.text);
+		Assert.Equal("Salut\tx\n", m.text);
 	}
 
 	[Fact]
