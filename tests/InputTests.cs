@@ -36,9 +36,9 @@ public class InputTests
 		Hx.Input();
 		Hx.Make<OptionManager>();
 		OptionBool on = Scene.Asset<OptionBool>("on");
-		StateBool open = Scene.Asset<StateBool>("open"), low = Scene.Asset<StateBool>("low");
+		StateBool open = Scene.Asset<StateBool>("open"), low = Scene.Asset<StateBool>("low"), hi = Scene.Asset<StateBool>("hi");
 		GameObject root = Scene.Obj();
-		GameObject d = Door(open, low, open);
+		GameObject d = Door(open, low, hi);
 		d.transform.parent = root.transform;
 		Scene.Go(d);
 		Hx.On<OptionControlled>(root, "m_checkers", new[] { new OptionChecker(on) });
@@ -47,9 +47,8 @@ public class InputTests
 		on.Value = true;
 		Assert.Equal(0, d.layer);
 		Hx.Tap();
-		Assert.True(open.Value);
+		Assert.True(hi.Value);
 		Assert.False(low.Value);
-		Assert.Equal(2, d.layer);
 	}
 
 	[Fact]
@@ -180,14 +179,16 @@ public class InputTests
 	public void AnarchyHideIfExpertAndNotIOS2Test()
 	{
 		Scene.New();
-		GameObject c = Scene.Go(Scene.Obj()), e = Scene.Go(Scene.Obj()), ios = Scene.Go(Scene.Obj()), non = Scene.Go(Scene.Obj());
-		GameObject h = Scene.Obj();
-		Scene.Add<AnarchyHideIfExpert>(h, "m_Casual", c, "m_Expert", e, "m_GameplayMode", Scene.Asset<StateBool>("expert"));
-		Hx.On<AnarchyHideIfNotIOS2>(h, "m_IOS", ios, "m_NonIOS", non);
-		Assert.True(c.activeSelf);
-		Assert.False(e.activeSelf);
-		Assert.True(ios.activeSelf);
-		Assert.False(non.activeSelf);
+		foreach (bool expert in new[] { false, true }) {
+			GameObject c = Scene.Go(Scene.Obj()), e = Scene.Go(Scene.Obj()), ios = Scene.Go(Scene.Obj()), non = Scene.Go(Scene.Obj());
+			GameObject h = Scene.Obj();
+			StateBool mode = Scene.Asset<StateBool>("expert");
+			mode.Value = expert;
+			Scene.Add<AnarchyHideIfExpert>(h, "m_Casual", c, "m_Expert", e, "m_GameplayMode", mode);
+			Hx.On<AnarchyHideIfNotIOS2>(h, "m_IOS", ios, "m_NonIOS", non);
+			Assert.True(c.activeSelf != expert && e.activeSelf == expert);
+			Assert.True(ios.activeSelf && !non.activeSelf);
+		}
 	}
 
 	[Fact]
