@@ -179,7 +179,7 @@ namespace UnityEngine
 			s_routines.RemoveAll(r => r.m_done);
 			Each(comps, "LateUpdate");
 			Camera.current = Camera.main;
-			Each(comps.FindAll(c => c.GetComponent<Renderer>() != null && c.GetComponent<Renderer>().enabled), "OnWillRenderObject");
+			Each(comps.FindAll(c => { Renderer r = c.GetComponent<Renderer>(); return r != null && r.enabled; }), "OnWillRenderObject");
 			Camera.current = null;
 			GUILayout.s_drawn.Clear();
 			Each(comps, "OnGUI");
