@@ -19,6 +19,10 @@ public class SystemGUIMenu : MonoBehaviour {
 		m_buttons.Insert(i < 0 ? m_buttons.Count : i, new KeyValuePair<int, System.Action>(drawOrder, draw));
 	}
 
+	protected void OnInputUp() {
+		SystemGUI.PushState(m_mode);
+	}
+
 	protected void OnGUI() {
 		// A button that leaves the menu ends the drawing.
 		for(int i = 0; i < m_buttons.Count && SystemGUI.GetCurrentMode() == m_mode; ++i) {

@@ -166,7 +166,8 @@ public class InputTests
 		Scene.New();
 		Hx.Input();
 		Engine.RegisterScene("rate", delegate { });
-		SystemGUI.PushState("menu");
+		Hx.On<SystemGUIMenu>(Hx.Box(200), "m_mode", "menu");
+		Hx.Tap(200);
 		Hx.Make<TransitionSounds>("m_soundGroups", new[] { new TransitionSoundGroup { m_sfx = new[] { Scene.Clip("whoosh", 5) } } });
 		Hx.On<AnarchyRateItButton>(Hx.Box(), "m_RateItScene", "rate");
 		Hx.Tap();

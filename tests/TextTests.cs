@@ -117,12 +117,14 @@ public class TextTests
 	public void CreditsButton()
 	{
 		Scene.New();
+		Hx.Input();
 		Engine.RegisterScene("credits", () => { });
-		GameObject go = Scene.Obj();
+		GameObject go = Hx.Box();
 		SystemGUIMenuSignup s = new SystemGUIMenuSignup { menu = Scene.Add<SystemGUIMenu>(go, "m_mode", "sys") };
 		Scene.Go(Scene.Add<CreditsButton>(go, "m_menu", s, "m_creditsScene", "credits").gameObject);
-		SystemGUI.PushState("sys");
 		Engine.Frame();
+		Assert.DoesNotContain("[Credits]", Engine.Drawn);
+		Hx.Tap();
 		Assert.Contains("[Credits]", Engine.Drawn);
 		Engine.Click("Credits");
 		Engine.Frame();
