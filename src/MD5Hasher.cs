@@ -16,9 +16,14 @@ public class MD5Hasher
 
 	public static string GetMd5Hash(string[] input, int start, int length) 
 	{
+		StringBuilder text = new StringBuilder();
+		for (int i = start; i < start + length; i++)
+		{
+			text.Append(input[i]).Append('\n');
+		}
 		using (MD5 md5 = MD5.Create())
 		{
-			byte[] data = md5.ComputeHash(Encoding.UTF8.GetBytes(string.Join("\n", input, start, length) + "\n"));
+			byte[] data = md5.ComputeHash(Encoding.UTF8.GetBytes(text.ToString()));
 			return BitConverter.ToString(data).Replace("-", "").ToLowerInvariant();
 		}
 	}

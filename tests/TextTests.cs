@@ -165,6 +165,7 @@ public class TextTests
 	{
 		string[] l = { "a", "b", "c" };
 		Assert.NotEqual(H.GetMd5Hash(l, 0, 2), H.GetMd5Hash(l, 1, 2));
+		Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", H.GetMd5Hash(l, 1, 0));
 		Assert.False(H.VerifyMd5Hash(l, 0, 2, H.GetMd5Hash(l, 1, 2)));
 		Assert.False(H.VerifyMd5Hash(l, "0"));
 		Assert.True(H.VerifyMd5Hash(l, H.GetMd5Hash(l)));
