@@ -6,7 +6,8 @@ public partial class LocalText {
 		get {
 			string language = LocalizationSettings.DefaultLanguage;
 			if(LocalizationSettings.DetectLanguage) {
-				string detected = FullSystemLanguageFromISO639(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).ToString();
+				CultureInfo culture = CultureInfo.CurrentUICulture;
+				string detected = FullSystemLanguageFromISO639(culture.Name == "pt-PT" ? culture.Name : culture.TwoLetterISOLanguageName).ToString();
 				if(System.Array.IndexOf(LocalizationSettings.AvailableLanguages, detected) >= 0) {
 					language = detected;
 				}

@@ -69,7 +69,7 @@ public class TextTests
 	{
 		Scene.New();
 		CultureInfo ui = CultureInfo.CurrentUICulture;
-		Loc(0, "English", true, "English", "French", "Japanese");
+		Loc(0, "English", true, "English", "French", "Japanese", "PortuguesePortugal");
 		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
 		Assert.Equal("French", L.CurrentLanguage);
 		Assert.False(L.UseAsiaticWordWrap);
@@ -78,6 +78,8 @@ public class TextTests
 		Assert.True(L.UseAsiaticWordWrap);
 		CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
 		Assert.Equal("English", L.CurrentLanguage);
+		CultureInfo.CurrentUICulture = new CultureInfo("pt-PT");
+		Assert.Equal("PortuguesePortugal", L.CurrentLanguage);
 		Loc(0, "English", false, "Japanese");
 		CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
 		Assert.Equal("English", L.CurrentLanguage);
