@@ -52,6 +52,7 @@ namespace UnityEngine
 		{
 			Application.dataPath = dataPath;
 			Application.persistentDataPath = persistentDataPath;
+			Directory.CreateDirectory(persistentDataPath);
 		}
 		public static void SetDebugBuild(bool debug) { Debug.isDebugBuild = debug; }
 

@@ -194,13 +194,13 @@ namespace UnityEngine
 		{
 			string level = s_nextLevel;
 			s_nextLevel = null;
-			foreach (GameObject go in Objects())
-				if (go.transform.parent == null && !go.m_keep) DestroyNow(go);
 			Action build;
 			if (!Engine.s_scenes.TryGetValue(level, out build)) {
 				Debug.LogError("Level '" + level + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			foreach (GameObject go in Objects())
+				if (go.transform.parent == null && !go.m_keep) DestroyNow(go);
 			Application.loadedLevelName = level;
 			Application.loadedLevel = new List<string>(Engine.s_scenes.Keys).IndexOf(level);
 			build();
@@ -227,7 +227,7 @@ namespace UnityEngine
 			return t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
 		}
 
-		static object New(Type t)
+		internal static object New(Type t)
 		{
 			return t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
 		}
