@@ -15,6 +15,8 @@ public class HoverGlow : MonoBehaviour
     [SerializeField]
     protected bool m_canGlow = true;
 
+    protected float m_glow;
+
     public bool CanGlow {
         get {
             return m_canGlow;
@@ -31,8 +33,6 @@ public class HoverGlow : MonoBehaviour
             m_renderer[i].enabled = false;
         } 
     }
-
-    protected float m_glow;
 
     protected void Update()
     {
