@@ -511,10 +511,11 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 
-		// Fades only when the winner differs from the source's clip; a null winner always runs
-		// one, clearing an empty source.
+		// Fades when the winner differs from the source's clip or a running fade must be retargeted;
+		// a null winner always runs one, clearing an empty source.
 		if (nextClip == null 
-		    || nextClip != m_instance.m_BGMAudioSource.clip) {
+		    || nextClip != m_instance.m_BGMAudioSource.clip
+		    || m_instance.m_fadeOuts.ContainsKey(m_instance.m_BGMAudioSource)) {
 			m_instance.StartCoroutine(m_instance.FadeOutAndPlay(nextClip, m_instance.m_BGMAudioSource, m_bgmVolume));
 		}
 	}
@@ -542,8 +543,10 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 		
-		// Unlike the music check, a null winner with an already empty source starts nothing.
-		if (nextClip != m_instance.m_AmbAudioSource.clip) {
+		// Unlike the music check, a null winner with an already empty source starts nothing; a
+		// running fade is always retargeted.
+		if (nextClip != m_instance.m_AmbAudioSource.clip
+		    || m_instance.m_fadeOuts.ContainsKey(m_instance.m_AmbAudioSource)) {
 			m_instance.StartCoroutine(m_instance.FadeOutAndPlay(nextClip, m_instance.m_AmbAudioSource, m_ambVolume));
 		}
 	}

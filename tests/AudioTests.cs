@@ -38,6 +38,11 @@ public class AudioTests
 		Assert.True(s.clip == c[0] && s.isPlaying);
 		AudioRequest r = AudioManager.PlayBGM(c[1], 2);
 		Engine.Frames(4);
+		AudioManager.CancelBGM(r);
+		Engine.Frames(16);
+		Assert.Same(c[0], s.clip);
+		r = AudioManager.PlayBGM(c[1], 2);
+		Engine.Frames(4);
 		Assert.True(s.clip == c[0] && s.volume < 0.9f);
 		Engine.Frames(12);
 		Assert.True(s.clip == c[1] && s.isPlaying && s.volume == 1);
@@ -50,7 +55,7 @@ public class AudioTests
 	public void Ambience()
 	{
 		AudioSource s = M().m_AmbAudioSource;
-		AudioClip a = Clips("a")[0];
+		AudioClip a = Clips("a")[0], b = Clips("b")[0];
 		s.volume = 0.3f;
 		AudioManager.PlayAmb(a, 1);
 		AudioManager.CancelAmb(a);
@@ -59,6 +64,11 @@ public class AudioTests
 		AudioRequest r = AudioManager.PlayAmb(a, 1);
 		Engine.Frame();
 		Assert.True(s.clip == a && s.isPlaying && s.volume == 1);
+		AudioManager.PlayAmb(b, 2);
+		Engine.Frames(4);
+		AudioManager.CancelAmb(b);
+		Engine.Frames(16);
+		Assert.Same(a, s.clip);
 		AudioManager.CancelAmb(r);
 		Engine.Frames(16);
 		Assert.True(s.clip == null && !s.isPlaying);
