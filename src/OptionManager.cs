@@ -330,7 +330,8 @@ public class OptionManager : MonoBehaviour, IProfileData
 
 			foreach( OptionSetter op in os.m_setters )
 			{
-				m_allOptions.Add(op.Relevant());
+				if( op.Relevant() != null )
+					m_allOptions.Add(op.Relevant());
 			}
 		}
 

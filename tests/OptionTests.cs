@@ -29,7 +29,7 @@ public class OptionTests
 	{
 		Scene.New();
 		OptionBool o = Opt();
-		OptionSet on = Set("on", 0, o, true), off = Set("off", 1, o, false);
+		OptionSet on = Set("on", 0, o, true), off = Set("off", 1, o, false, null, false);
 		Mgr(new[] { on }, on, off);
 		Assert.True(o.Value);
 		OM.Add(off, OptionLayer.Global);
