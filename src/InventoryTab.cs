@@ -67,7 +67,7 @@ public class InventoryTab : MonoBehaviour
         {
             if (m_tooltipFadeOutTime <= 0f)
             {
-                SetTooltip(null);
+                m_tooltipAlpha = 0f;
             }
             else
             {

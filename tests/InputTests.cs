@@ -106,7 +106,7 @@ public class InputTests
 		InventoryDisplay.Hidden = false;
 		Sprite bg = Hx.Shown<Sprite>();
 		PixelCorrectSpriteText tip = Hx.Shown<PixelCorrectSpriteText>();
-		Hx.Make<InventoryTab>("m_inventoryTabBackground", bg, "m_tooltipFadeInTime", 0.2f, "m_tooltipFadeOutTime", 0.2f,
+		InventoryTab t = Hx.Make<InventoryTab>("m_inventoryTabBackground", bg, "m_tooltipFadeInTime", 0.2f, "m_tooltipFadeOutTime", 0.2f,
 			"m_touchScreenTooltipActiveTime", 1f, "m_tooltipBacking", Hx.Shown<Sprite>(), "m_tooltipTextMesh", tip);
 		InventoryItem key = Scene.Asset<InventoryItem>("key");
 		key.m_name = "Key";
@@ -119,6 +119,11 @@ public class InputTests
 		Assert.True(bg.renderer.enabled);
 		Engine.Frames(10, 0.1f);
 		Assert.Equal("", tip.Text);
+		t.m_tooltipFadeOutTime = 0;
+		Hx.Tap();
+		Hx.Tap();
+		Engine.Frames(12, 0.1f);
+		Assert.Equal(0f, tip.renderer.material.color.a);
 		Hx.Tap(200);
 		Assert.False(bg.renderer.enabled);
 	}
