@@ -22,7 +22,7 @@ public class NodeComplete : MonoBehaviour, IStateListener
         m_checks = new StateVariableChecker[0];
     }    
     
-    protected void OnDisable() {
+    protected void OnDestroy() {
         foreach ( StateVariableChecker svc in m_checks ) {
             StateManager.Unsubscribe( svc.Relevant(), this );
         }
