@@ -45,7 +45,7 @@ public class TaskDisplay : GameGUIItem
         float t = 0.0f;
         
         while(t < m_fadeTime) {
-            if (m_text.text != m_newText) {
+            if (m_text.text != text) {
                 yield break;
             }
             renderer.material.color = Color.Lerp(downColour,upColour,t/m_fadeTime);
