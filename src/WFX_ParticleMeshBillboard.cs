@@ -40,4 +40,9 @@ public class WFX_ParticleMeshBillboard: MonoBehaviour {
 		mesh.vertices = rvertices;
 	}
 
+	void OnDestroy() {
+		// The copy made on wake belongs to this instance alone.
+		Destroy( mesh );
+	}
+
 }
