@@ -54,7 +54,7 @@ public class HintStatus : MonoBehaviour, IProfileDependent
             if ( PuzzleBase.ActivePuzzle ) {
                 return PuzzleBase.ActivePuzzle.HintFillFactor;
             } else {
-                return HintStatus.s_hintPower;
+                return s_hintPower;
             }
         }
         set
@@ -62,16 +62,16 @@ public class HintStatus : MonoBehaviour, IProfileDependent
             if( PuzzleBase.ActivePuzzle ) {
                 PuzzleBase.ActivePuzzle.HintFillFactor = value;
             } else {
-                HintStatus.s_hintPower = Mathf.Clamp01( value );
+                s_hintPower = Mathf.Clamp01( value );
             }
         }
     }
 
     public static HintMode DetectCurrentMode()
     {
-        if ((MonoBehaviour)HintStatus.RegisteredHintUser)
+        if ((MonoBehaviour)RegisteredHintUser)
         {
-            return HintStatus.RegisteredHintUser.GetHintMode();
+            return RegisteredHintUser.GetHintMode();
         }
 
         return HintMode.HINT;
@@ -79,38 +79,38 @@ public class HintStatus : MonoBehaviour, IProfileDependent
 
     public static void ResetStatus()
     {
-        HintStatus.s_lastChallengeNode = null;
+        s_lastChallengeNode = null;
     }
 
     public static void PressedHintButton()
     {
         var challengeNode = ChallengeGraph.GetChallenge(StateManager.CurrentLocationVar().Value);
 
-        if ((MonoBehaviour)HintStatus.RegisteredHintUser)
+        if ((MonoBehaviour)RegisteredHintUser)
         {
-            if (HintStatus.Fullness == 1.0f) {
-                HintUsageMode mode = HintStatus.RegisteredHintUser.OnHintRequest();
+            if (Fullness == 1.0f) {
+                HintUsageMode mode = RegisteredHintUser.OnHintRequest();
                 if ( mode == HintUsageMode.CONSUME ) {
-                if (HintStatus.OnHint != null)
+                if (OnHint != null)
                 {
-                    HintStatus.OnHint();
+                    OnHint();
                 }
-                    HintStatus.Empty();
+                    Empty();
                 } else if( mode == HintUsageMode.FALLTHROUGH ) {
-                    HintStatus.GiveChallengeGraphHint();
+                    GiveChallengeGraphHint();
                 }
             }
         } else {
-            if ( HintStatus.Fullness == 1.0f ) {
-                HintStatus.GiveChallengeGraphHint();
+            if ( Fullness == 1.0f ) {
+                GiveChallengeGraphHint();
             } else if ( challengeNode == s_lastChallengeNode ) {
-                HintStatus.GiveChallengeGraphHint();
+                GiveChallengeGraphHint();
             }
         }
     }
 
     public static void GiveChallengeGraphHint() {
-        HintStatus.GiveChallengeGraphHint( false );
+        GiveChallengeGraphHint( false );
     }
 
     public static void GiveChallengeGraphHint( bool free )
@@ -125,53 +125,53 @@ public class HintStatus : MonoBehaviour, IProfileDependent
             return;
         }
         
-        if ( (object)challengeNode != (object)s_lastChallengeNode ) {
+        if ( challengeNode != s_lastChallengeNode ) {
             Debug.Log("Received fresh DAG hint: " + challengeNode.Name);
             s_lastChallengeNode = challengeNode;
             if ( !free ) {
-                HintStatus.Empty();
+                Empty();
             }
         } else {
             Debug.Log("DAG hint was the same as the last one you got: " + s_lastChallengeNode.Name);
         }
             
-        if (HintStatus.OnChallengeGraphHint != null)
+        if (OnChallengeGraphHint != null)
         {
-            HintStatus.OnChallengeGraphHint(challengeNode);
+            OnChallengeGraphHint(challengeNode);
         }
     }
 
     private static void Empty()
     {
-        HintStatus.s_hintPower = 0f;
+        s_hintPower = 0f;
     }
 
     private void Awake()
     {
-        if ((HintStatus.s_instance != null))
+        if (s_instance != null)
         {
             Debug.LogWarning("Multiple instances of HintStatus");
         }
         else
         {
-            HintStatus.s_instance = this;
+            s_instance = this;
         }
-        SystemGUI.OnExitToTitleCleanup += HintStatus.ResetStatus;
+        SystemGUI.OnExitToTitleCleanup += ResetStatus;
         ProfileManager.RegisterDependent(this);
     }
 
     public void ProfileReset()
     {
-        HintStatus.ResetStatus();
+        ResetStatus();
     }
 
     private void Update()
     {
         if ( !m_GameplayMode.Value ) {
-            HintStatus.s_hintPower += Time.deltaTime / this.m_secondsToFill;
+            s_hintPower += Time.deltaTime / m_secondsToFill;
         } else {
-            HintStatus.s_hintPower += Time.deltaTime / this.m_secondsToFillExpert;
+            s_hintPower += Time.deltaTime / m_secondsToFillExpert;
         }
-        HintStatus.s_hintPower = Mathf.Clamp01(HintStatus.s_hintPower);
+        s_hintPower = Mathf.Clamp01(s_hintPower);
     }
 }
