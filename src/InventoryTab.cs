@@ -24,23 +24,23 @@ public class InventoryTab : MonoBehaviour
 
     public static void SetTooltip(InventoryDisplayItem item)
     {
-        InventoryTab.s_instance.m_tooltipActive = item != null;
-        InventoryTab.s_instance.m_tooltipItem = item;
-        InventoryTab.s_instance.m_tooltipTime = 0f;
-        InventoryTab.s_instance.m_tooltipTextMesh.Text = item != null ? LocalText.Get(item.Item.m_name) : string.Empty;
+        s_instance.m_tooltipActive = item != null;
+        s_instance.m_tooltipItem = item;
+        s_instance.m_tooltipTime = 0f;
+        s_instance.m_tooltipTextMesh.Text = item != null ? LocalText.Get(item.Item.m_name) : string.Empty;
     }
 
     private void Awake()
     {
-        if (InventoryTab.s_instance != null)
+        if (s_instance != null)
         {
             Debug.LogWarning("Multiple instances of InventoryTab singleton.");
         }
         else
         {
-            InventoryTab.s_instance = this;
+            s_instance = this;
         }
-        if ((bool)m_inventoryTabBackground) {
+        if (m_inventoryTabBackground) {
             m_inventoryTabBackgroundUV = m_inventoryTabBackground.GetSpriteUV();
         }
     }
