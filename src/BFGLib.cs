@@ -149,9 +149,7 @@ public class BFGLib : MonoBehaviour
 		{
 			using (AndroidJavaClass bfgRatingClass = new AndroidJavaClass(kJavaClass))
 			{
-				object[] parameters = new object[1];
-				parameters[0] = eventName;
-				bfgRatingClass.CallStatic("flurryEvent", parameters);
+				bfgRatingClass.CallStatic("flurryEvent", eventName);
 			}
 		}
 	}

@@ -137,8 +137,7 @@ public class PinchZoom : MonoBehaviour, IInputInterloper {
 		if(m_allowDebugInput) {
 			float scroll = Input.GetAxis("Mouse ScrollWheel") + (Input.GetKey(KeyCode.Z) ? Time.deltaTime : 0.0f) + (Input.GetKey(KeyCode.X) ? -Time.deltaTime : 0.0f);
 			if(scroll != 0.0f && new Rect(0.0f, 0.0f, Screen.width, Screen.height).Contains(Input.mousePosition)) {
-				float factor = scroll;
-				m_desiredScale += Vector3.one * factor;
+				m_desiredScale += Vector3.one * scroll;
 				m_desiredScale.x = Mathf.Clamp(m_desiredScale.x, m_minScale.x / m_zoomOutOverdrive, m_maxScale.x * m_zoomInOverdrive);
 				m_desiredScale.y = Mathf.Clamp(m_desiredScale.y, m_minScale.y / m_zoomOutOverdrive, m_maxScale.y * m_zoomInOverdrive);
 				m_desiredScale.z = 1.0f;
