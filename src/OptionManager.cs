@@ -108,7 +108,7 @@ public class OptionManager : MonoBehaviour, IProfileData
 			return;
 		}
 
-		bool originalBatchSetting = !m_batchNotifications;
+		bool wasNotBatching = !m_batchNotifications;
 		if( !m_batchNotifications )
 			StartBatching();
 
@@ -126,7 +126,7 @@ public class OptionManager : MonoBehaviour, IProfileData
 				saveProfile = true;
 		}
 
-		if( originalBatchSetting )
+		if( wasNotBatching )
 			EndBatching();
 	}
 
@@ -138,7 +138,7 @@ public class OptionManager : MonoBehaviour, IProfileData
 			return;
 		}
 		
-		bool originalBatchSetting = !m_batchNotifications;
+		bool wasNotBatching = !m_batchNotifications;
                 
 		if( m_activeOptionSets.RemoveAll( (ActiveOptionSet x) => {return x.Set == optionSet && x.Layer == layer;} ) > 0 )
 		{
@@ -153,7 +153,7 @@ public class OptionManager : MonoBehaviour, IProfileData
 					saveProfile = true;
 			}
 		}
-		if( originalBatchSetting )
+		if( wasNotBatching )
 			EndBatching();
 	}
 
